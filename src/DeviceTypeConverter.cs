@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Data;
 using System.Windows;
-using Common;
-using CenterProject;
 
 namespace PelveTro
 {

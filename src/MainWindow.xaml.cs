@@ -11,7 +11,6 @@ using System.Windows.Interop;
 using System.Collections.ObjectModel;
 using System.IO;
 using Microsoft.Win32;
-using XPTFun;
 using PelveTro.Properties;
 
 namespace PelveTro
@@ -105,7 +104,7 @@ namespace PelveTro
 
             // Sites show the site panel together with the import and export bar. Repeaters show
             // the repeater panel and hide that bar.
-            if (ixti.DeviceType == emDeviceType.IPSite)
+            if (ixti.DeviceType == emDeviceType.Site)
             {
                 SiteCommControl siteComm = new SiteCommControl(siVMs);
                 InfosGrid.Children.Add(siteComm);
@@ -131,7 +130,7 @@ namespace PelveTro
             if (treeViewItem != null)
             {
                 InfosGrid.Children.Clear();
-                if (Gixti.DeviceType == emDeviceType.IPSite)
+                if (Gixti.DeviceType == emDeviceType.Site)
                 {
                     SiteCommControl siteComm = new SiteCommControl(siVMs);
                     InfosGrid.Children.Add(siteComm);
@@ -155,7 +154,7 @@ namespace PelveTro
             if (treeViewItem != null)
             {
                 InfosGrid.Children.Clear();
-                if (Gixti.DeviceType == emDeviceType.IPSite)
+                if (Gixti.DeviceType == emDeviceType.Site)
                 {
                     SiteCommControl siteComm = new SiteCommControl(siVMs);
                     InfosGrid.Children.Add(siteComm);

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using System.Collections.ObjectModel;
-using System.Windows.Controls;
 using System.Diagnostics;
 
 namespace PelveTro

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using ModelTest;
 using System.Collections;
 using System.Linq.Expressions;
 using System.Windows.Threading;
