@@ -692,9 +692,15 @@ namespace PelveTro
             {
                 return;
             }
-            // Data repeaters are identified in the loaded sites by ServiceType 1 and given the
-            // same device type that AddDataRepeaterMenu_Click sets.
+            // A file that isn't a sites file gives null, which fails the import before the sites
+            // are read. In a loaded file, data repeaters are identified by ServiceType 1 and given
+            // the same device type that AddDataRepeaterMenu_Click sets.
             siVMs.Sites = siVMs.GetSites(op.FileName, 0);
+            if (siVMs.sites == null)
+            {
+                MessageBox.Show(getResString("ImportFail", "Import Fail!"));
+                return;
+            }
             foreach (SiteViewMode s in siVMs.Sites)
             {
                 foreach (RepeaterViewModel r in s.Repeaters)
@@ -706,21 +712,14 @@ namespace PelveTro
                 }
             }
 
-            if (siVMs.sites == null)
+            // Selecting the first item raises SelectedItemChanged, which rebuilds the detail
+            // panel for the newly loaded sites.
+            if (treeView.Items.Count > 0)
             {
-                MessageBox.Show(getResString("ImportFail", "Import Fail!"));
+                TreeViewItem firstItem = (TreeViewItem)(treeView.ItemContainerGenerator.ContainerFromItem(treeView.Items[0]));
+                firstItem.IsSelected = true;
             }
-            else
-            {
-                // Selecting the first item raises SelectedItemChanged, which rebuilds the detail
-                // panel for the newly loaded sites.
-                if (treeView.Items.Count > 0)
-                {
-                    TreeViewItem firstItem = (TreeViewItem)(treeView.ItemContainerGenerator.ContainerFromItem(treeView.Items[0]));
-                    firstItem.IsSelected = true;
-                }
-                MessageBox.Show(getResString("ImportSuss", "Import Successful!"));
-            }
+            MessageBox.Show(getResString("ImportSuss", "Import Successful!"));
         }
 
         private void btnExportFile_Click(object sender, RoutedEventArgs e)
