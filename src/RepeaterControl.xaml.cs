@@ -72,7 +72,7 @@ namespace PelveTro
                 else
                 {
                     Dictionary<double, double> freqRange = null;
-                    if (defaultItem.RpChannel.FreqRange.TryGetValue(SitesModel.Sites[0].SiteComm.FreqID, out freqRange))
+                    if (defaultItem.RpChannel.FreqRange.TryGetValue(SitesModel.Sites[SitesModel.CurrentSite].SiteComm.FreqID, out freqRange))
                     {
                         RxFreqBox.SetFreqRange(freqRange);
                         TxFreqBox.SetFreqRange(freqRange);
@@ -252,7 +252,7 @@ namespace PelveTro
             RepeaterViewModel thisRepeater = (RepeaterViewModel)this.DataContext;
 
             bool existMaster = false;
-            foreach (var repItem in SitesModel.Sites[0].Repeaters)
+            foreach (var repItem in SitesModel.Sites[SitesModel.CurrentSite].Repeaters)
             {
                 if (!repItem.Equals(thisRepeater))
                 {
@@ -266,8 +266,8 @@ namespace PelveTro
 
             // ItemData 1 and 4 are the choices treated as master types. Together with the check
             // above, these branches keep exactly one master or sub-master among the repeaters of
-            // site 0. If another repeater holds the role, choosing 1 or 4 is refused. If none
-            // holds it, choosing anything else is refused.
+            // the current site. If another repeater holds the role, choosing 1 or 4 is refused.
+            // If none holds it, choosing anything else is refused.
             if ((existMaster && (newitem.ItemData == 1u)) || (existMaster && (newitem.ItemData == 4u)))
             {
                 e.AddedItems[0] = e.RemovedItems[0];
@@ -342,8 +342,8 @@ namespace PelveTro
 
             bool existID = false;
 
-            // Radio IDs are compared only against the repeaters of site 0.
-            foreach (var item in SitesModel.Sites[0].Repeaters)
+            // Radio IDs are compared only against the repeaters of the current site.
+            foreach (var item in SitesModel.Sites[SitesModel.CurrentSite].Repeaters)
             {
                 if (!item.Equals(thisRepeater))
                 {

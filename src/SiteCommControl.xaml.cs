@@ -230,7 +230,7 @@ namespace PelveTro
             int oldIndex = (int)t.OldValue;
             int currentSite = SitesModel.CurrentSite;
             bool Valid = false, Valid2 = false;
-            if (currentSite > -1 && currentSite < 5)
+            if (currentSite > -1 && currentSite < SitesModel.Sites.Count)
             {
                 SiteViewMode mode = SitesModel.Sites[currentSite];
 
