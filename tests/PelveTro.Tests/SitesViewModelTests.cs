@@ -58,6 +58,7 @@ namespace PelveTro.Tests
                 "<Phone PhoneGatewayID=\"5\" ConnectCode=\"1\" DisconnectCode=\"2\" /></Common>" +
                 "<Repeaters RepeaterCount=\"0\" /></Site></Sites></Root>");
             string noVersionFile = TempFile("<Root><Sites Count=\"0\" /></Root>");
+            string notXmlFile = TempFile("not a sites file");
             try
             {
                 SitesViewModel vm = new SitesViewModel();
@@ -69,16 +70,18 @@ namespace PelveTro.Tests
                 Assert.Equal("1234567890*#321A", site.SiteComm.DisconnectCode_Phone);
 
                 Assert.Null(vm.GetSites(noVersionFile, 0));
+                Assert.Null(vm.GetSites(notXmlFile, 0));
             }
             finally
             {
                 File.Delete(oldFile);
                 File.Delete(noVersionFile);
+                File.Delete(notXmlFile);
             }
         }
 
         [Fact]
-        public void Export_WritesHomeGroupAliasesAndMasterCapacity_AndReadsBack()
+        public void Export_WritesHomeGroupAliasesAndMasterCapacity_AndReadsBack_AndFailsOnABadPath()
         {
             SitesViewModel vm = new SitesViewModel();
             vm.InitDefaultData(DefaultDataFile);
@@ -100,6 +103,8 @@ namespace PelveTro.Tests
                 Assert.Equal("Site", site.Name);
                 Assert.Equal(new[] { "CH X1", "CH X2", "CH X3", "CH X4" }, site.Repeaters.Select(r => r.RpChannel.Alias));
                 Assert.Equal(new[] { 1, 2 }, site.Repeaters[0].HomeGroups.Select(h => h.ReperterIndex));
+
+                Assert.False(vm.WriteSites(Path.Combine(path, "Sites.xml")));
             }
             finally
             {
