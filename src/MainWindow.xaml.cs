@@ -279,8 +279,8 @@ namespace PelveTro
 
             // After a site is removed, each remaining site clears every AdjacentSiteNID whose N is
             // greater than the number of sites left. For example, with 3 sites left,
-            // AdjacentSite4ID to AdjacentSite8ID are set to 0. The count here is never 0 because
-            // at least two sites existed before the removal.
+            // AdjacentSite4ID to AdjacentSite8ID are set to 0; with 8 or more left, none is. The
+            // count here is never 0 because at least two sites existed before the removal.
             siVMs.Sites.Remove(svm);
             int count = siVMs.Sites.Count;
             switch (count)
@@ -349,17 +349,6 @@ namespace PelveTro
                     }
                     break;
                 default:
-                    foreach (SiteViewMode s in siVMs.Sites)
-                    {
-                        s.SiteComm.AdjacentSite2ID = 0;
-                        s.SiteComm.AdjacentSite2ID = 0;
-                        s.SiteComm.AdjacentSite3ID = 0;
-                        s.SiteComm.AdjacentSite4ID = 0;
-                        s.SiteComm.AdjacentSite5ID = 0;
-                        s.SiteComm.AdjacentSite7ID = 0;
-                        s.SiteComm.AdjacentSite8ID = 0;
-                        s.SiteComm.AdjacentSite8ID = 0;
-                    }
                     break;
             }
         }
@@ -692,15 +681,16 @@ namespace PelveTro
             {
                 return;
             }
-            // A file that isn't a sites file gives null, which fails the import before the sites
-            // are read. In a loaded file, data repeaters are identified by ServiceType 1 and given
-            // the same device type that AddDataRepeaterMenu_Click sets.
-            siVMs.Sites = siVMs.GetSites(op.FileName, 0);
-            if (siVMs.sites == null)
+            // A file that isn't a sites file gives null, which fails the import and leaves Sites
+            // as the emptied list. In a loaded file, data repeaters are identified by ServiceType 1
+            // and given the same device type that AddDataRepeaterMenu_Click sets.
+            ObservableCollection<SiteViewMode> loadedSites = siVMs.GetSites(op.FileName, 0);
+            if (loadedSites == null)
             {
                 MessageBox.Show(getResString("ImportFail", "Import Fail!"));
                 return;
             }
+            siVMs.Sites = loadedSites;
             foreach (SiteViewMode s in siVMs.Sites)
             {
                 foreach (RepeaterViewModel r in s.Repeaters)
