@@ -547,7 +547,8 @@ namespace PelveTro
             siVMs.Sites[indexOfSites].Repeaters.Remove(rvm);
             int reCount = siVMs.Sites[indexOfSites].Repeaters.Count;
             // This count is read after the removal, so home groups that point past the last
-            // remaining voice repeater are dropped below.
+            // remaining voice repeater are dropped below. Home groups follow the renumbering: those
+            // of the removed repeater are dropped, and those after it move down by one.
             int rptVCount = siVMs.Sites[indexOfSites].RepeaterChannelVoiceNum;
             ObservableCollection<HomeGroupViewModel> hgDelList = new ObservableCollection<HomeGroupViewModel>();
             int indexer = 0;
@@ -573,6 +574,15 @@ namespace PelveTro
                     hgDelList.Clear();
                     foreach (HomeGroupViewModel h in r.HomeGroups)
                     {
+                        if (h.ReperterIndex > rvm.Index)
+                        {
+                            h.ReperterIndex--;
+                        }
+                        else if (h.ReperterIndex == rvm.Index)
+                        {
+                            hgDelList.Add(h);
+                            continue;
+                        }
                         if (h.ReperterIndex > rptVCount)
                         {
                             hgDelList.Add(h);
@@ -703,9 +713,11 @@ namespace PelveTro
             }
 
             // Selecting the first item raises SelectedItemChanged, which rebuilds the detail
-            // panel for the newly loaded sites.
+            // panel for the newly loaded sites. The new items get their containers only in a
+            // layout pass, so one is run first.
             if (treeView.Items.Count > 0)
             {
+                treeView.UpdateLayout();
                 TreeViewItem firstItem = (TreeViewItem)(treeView.ItemContainerGenerator.ContainerFromItem(treeView.Items[0]));
                 firstItem.IsSelected = true;
             }
