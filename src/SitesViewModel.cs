@@ -3,6 +3,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace PelveTro
 {
@@ -464,10 +465,9 @@ namespace PelveTro
             {
                 if (xel.Attribute(sAttr) != null)
                 {
-                    // Parses with the current culture, while writing uses XML's invariant format,
-                    // so on systems with a comma decimal separator fractional frequencies may read
-                    // back as 0.
-                    double.TryParse(xel.Attribute(sAttr).Value, out fValue);
+                    // Parses with the invariant culture, the format that writing uses, whatever the
+                    // system's decimal separator.
+                    double.TryParse(xel.Attribute(sAttr).Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fValue);
                 }
             }
             return fValue;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -87,7 +88,9 @@ namespace PelveTro.Tests
             vm.InitDefaultData(DefaultDataFile);
             RepeaterViewModel master = vm.Sites[0].Repeaters[0];
             master.HomeGroups.Add(new HomeGroupViewModel() { ReperterIndex = 2, GroupID = 2 });
+            master.RpChannel.RxFreq = 400075000.5;
             string path = Path.GetTempFileName();
+            CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
                 Assert.True(vm.WriteSites(path));
@@ -98,9 +101,12 @@ namespace PelveTro.Tests
                 Assert.Equal(new[] { "4", null, null, null },
                     repeaters.Elements(XDataStringDefine.RepeaterNode).Select(r => (string)r.Attribute(XDataStringDefine.CapacityInSiteNode)));
 
+                // A system whose decimal separator is a comma reads the file just the same.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 vm.Sites = vm.GetSites(path, 0);
                 SiteViewMode site = Assert.Single(vm.Sites);
                 Assert.Equal("Site", site.Name);
+                Assert.Equal(400075000.5, site.Repeaters[0].RpChannel.RxFreq);
                 Assert.Equal(new[] { "CH X1", "CH X2", "CH X3", "CH X4" }, site.Repeaters.Select(r => r.RpChannel.Alias));
                 Assert.Equal(new[] { 1, 2 }, site.Repeaters[0].HomeGroups.Select(h => h.ReperterIndex));
 
@@ -108,6 +114,7 @@ namespace PelveTro.Tests
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 File.Delete(path);
             }
         }
