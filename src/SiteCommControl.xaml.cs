@@ -40,7 +40,7 @@ namespace PelveTro
         /// <param name="e"></param>
         private void FreqID_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (this.SitesModel != null && this.SitesModel.Sites.Count > 0 && this.SitesModel.Sites[0].Repeaters.Count > 0)//第一个信道，获取范围
+            if (this.SitesModel != null && this.SitesModel.Sites.Count > 0 && this.SitesModel.Sites[this.SitesModel.CurrentSite].Repeaters.Count > 0)//第一个信道，获取范围
             {
                 // Only the first newly selected band is used. A selection change that only removes
                 // items does nothing.
