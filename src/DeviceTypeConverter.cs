@@ -280,8 +280,8 @@ namespace PelveTro
             }
             catch(Exception)
             {
-                // Null or unparsable text is written back to the model as 0.
-                return 0;
+                // Null or unparsable text leaves the model's value as it was.
+                return Binding.DoNothing;
             }
         }
     }

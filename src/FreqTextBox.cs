@@ -62,8 +62,8 @@ namespace PelveTro
         {
             //如果屬性改變，則會激發屬性改變事件
             FreqTextBox control = (FreqTextBox)sender;
-            // Routes bound changes through the setter so Text follows them. Setting the same value
-            // again raises no new callback, so this does not loop.
+            // Routes bound changes through the setter so Text follows them. The setter does not
+            // set the same value again, so this does not loop and a one-way binding stays.
             control.TextValue = (double)e.NewValue;
         }
        
@@ -78,7 +78,10 @@ namespace PelveTro
                 // Text is written before SetValue, so the display also refreshes when the value is
                 // unchanged and no callback fires.
                 Text = GetDisplay(value);              
-                SetValue(TextValueProperty, value);
+                if (value != TextValue)
+                {
+                    SetValue(TextValueProperty, value);
+                }
             }
         }
   

@@ -69,7 +69,8 @@ namespace PelveTro
         {
             //如果属性改变，则会激发属性改变事件
             NumericControl control = (NumericControl)sender;
-            // Goes through the setter so the text box follows bound changes. OldValue receives the
+            // Goes through the setter so the text box follows bound changes; the setter does not
+            // set the same value again, so a one-way binding stays. OldValue receives the
             // previous mem value here.
             control.NumericValue = (double)e.NewValue;
             control.OldValue = (double)e.OldValue;
@@ -106,7 +107,10 @@ namespace PelveTro
                         valueShow = ConvertMemValueToDisplayValue(value).ToString();
                     }
                     ValueText.Text = valueShow;
-                    SetValue(NumericValueProperty, value);
+                    if (value != NumericValue)
+                    {
+                        SetValue(NumericValueProperty, value);
+                    }
                 }
                 catch (Exception)
                 {
@@ -163,8 +167,9 @@ namespace PelveTro
             int linkedChannelMemValue = 0;
             // Display to mem: floor the step count, then scale. Example: MinValue 10, Increment
             // 0.5, MemMinValue 0, MemIncrement 1, display 12.2 gives 4.4, then 4, so mem is 4. The
-            // int cast truncates toward zero.
-            linkedChannelMemValue = (int)((displayValue - MinValue) / Increment);
+            // int cast truncates toward zero, after rounding to six decimals so that a step count
+            // such as 2.9999999999999996 counts as 3.
+            linkedChannelMemValue = (int)Math.Round((displayValue - MinValue) / Increment, 6);
             return linkedChannelMemValue * MemIncrement + MemMinValue;
         }
 
@@ -178,7 +183,7 @@ namespace PelveTro
             int linkedChannelMemValue = 0;
             // Mem to display, the inverse of the above. Using the same settings, mem 4 gives 10 +
             // 4 * 0.5 = 12.
-            linkedChannelMemValue = (int)((memValue - this.MemMinValue) / MemIncrement);
+            linkedChannelMemValue = (int)Math.Round((memValue - this.MemMinValue) / MemIncrement, 6);
             return linkedChannelMemValue * this.Increment + MinValue;
         }
         /// <summary>
@@ -336,12 +341,9 @@ namespace PelveTro
                 }
                 else
                 {
-                    double preKey = 0;
-                    double nextKey = 0;
-                    // NumericValue is a plain number here, not a key, so nextKey is the last
-                    // special key.
-                    this.FindIndexOfDictionary(this.NumericValue, ref preKey, ref nextKey);
-                    NumericValue = nextKey;
+                    // Stepping up from the maximum goes to the first special key, so Up walks
+                    // every key before it wraps to the minimum.
+                    NumericValue = specialTextValue.Keys.ElementAt(0);
                 }              
             }
             else
@@ -386,9 +388,10 @@ namespace PelveTro
                 }
                 else
                 {
-                    // Stepping down from the minimum goes to the first special key in enumeration
-                    // order.
-                    this.NumericValue = specialTextValue.Keys.ElementAt(0);
+                    // Stepping down from the minimum goes to the last special key in enumeration
+                    // order, so Down walks every key, the reverse of Up, before it wraps to the
+                    // maximum.
+                    this.NumericValue = specialTextValue.Keys.Last();
                 }                
             }
             else
@@ -424,8 +427,9 @@ namespace PelveTro
                 }
                 result = double.Parse(ValueText.Text);
                 // Snaps down to a multiple of Increment counted from zero, not from MinValue. The
-                // result is then clamped. Example: Increment 0.5, 12.3 becomes 12.0.
-                result = ((int)(result / Increment)) * Increment;
+                // result is then clamped. Example: Increment 0.5, 12.3 becomes 12.0; Increment 0.1,
+                // 0.3 stays 0.3.
+                result = ((int)Math.Round(result / Increment, 6)) * Increment;
                 if (result < MinValue)
                 {
                     result = MinValue;
@@ -456,16 +460,17 @@ namespace PelveTro
             string newString = textBox.Text.ToString();
             try
             {
+                // An empty AllowInputText means no character filter. It comes first, because the
+                // parse below throws on a decimal number or a special label.
+                if (this.AllowInputText != string.Empty && !AllowInputText.Contains(textEntered))
+                {
+                    e.Handled = true;
+                }   
                 if (newString!= string.Empty)
                 {
                     // Records the text as it was before the keystroke.
                     OldValue = Convert.ToInt32(newString);
                 }
-                // An empty AllowInputText means no character filter.
-                if (this.AllowInputText != string.Empty && !AllowInputText.Contains(textEntered))
-                {
-                    e.Handled = true;
-                }   
             }
             catch (Exception)
             {

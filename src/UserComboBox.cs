@@ -29,8 +29,8 @@ namespace PelveTro
         {
             UserComboBox u = (UserComboBox)sender;
             // The callback runs the value through the CLR setter so the selection follows bound
-            // values too. SetValue with an unchanged value raises no further callback, so this
-            // does not loop.
+            // values too. The setter does not set an unchanged value again, so this does not loop
+            // and a one-way binding stays.
             u.ItemData = (double)e.NewValue;
         }
 
@@ -41,7 +41,10 @@ namespace PelveTro
             {
                 // When no item has the code, -1 clears the selection.
                 SelectedIndex = GetIndexFromItemData(value);
-                SetValue(ItemDataProperty, value);
+                if (value != ItemData)
+                {
+                    SetValue(ItemDataProperty, value);
+                }
             }
         }
 

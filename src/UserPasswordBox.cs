@@ -22,6 +22,10 @@ namespace PelveTro
         /// The same 32 asterisks are shown whatever the stored value's length.
         /// </summary>
         private const string DisplayText = "********************************";
+        /// <summary>
+        /// True from the moment the mask is shown until the user first edits it.
+        /// </summary>
+        private bool IsMasked = false;
         private bool IsFirstGotFocuse = false;
         private string PreString;
         private int PreCursor;
@@ -37,9 +41,14 @@ namespace PelveTro
             get { return (string)GetValue(TextValueProperty); }
             set
             {
-                // The box never shows the stored value. It lives only in TextValue.
+                // The box never shows the stored value. It lives only in TextValue. An unchanged
+                // value is not set again, so the callback's pass through here keeps a binding.
+                IsMasked = true;
                 Text = DisplayText;
-                SetValue(TextValueProperty, value);
+                if (value != TextValue)
+                {
+                    SetValue(TextValueProperty, value);
+                }
             }
         }
 
@@ -60,9 +69,10 @@ namespace PelveTro
 
 
             // The first typed character strips the mask, so input starts from empty text instead
-            // of being appended to asterisks.
-            if (Text.Contains('*'))
+            // of being appended to asterisks. Asterisks typed after that are kept.
+            if (IsMasked)
             {
+                IsMasked = false;
                 Text = Text.Replace("*", "");
             }
 
@@ -77,9 +87,16 @@ namespace PelveTro
         {
             base.OnTextChanged(e);
 
+            // Deleting or pasting into the mask strips what is left of it too, as typing does.
+            if (IsMasked && Text != DisplayText)
+            {
+                IsMasked = false;
+                Text = Text.Replace("*", "");
+            }
+
             // Going past the limit with no selection restores the previous text and caret. With
-            // LimitText 8, a ninth character is undone.
-            if (LimitText > 0 && SelectionLength == 0 && Text.Length > LimitText)
+            // LimitText 8, a ninth character is undone. The mask is not held to the limit.
+            if (!IsMasked && LimitText > 0 && SelectionLength == 0 && Text.Length > LimitText)
             {
                 Text = PreString;
                 SelectionStart = PreCursor;

@@ -38,9 +38,13 @@ namespace PelveTro
             set
             {
                 // Assigning Text runs OnTextChanged, so the length limit also applies to values
-                // set here.
+                // set here. An unchanged value is not set again, so the callback's pass through
+                // here keeps a one-way binding.
                 Text = value;
-                SetValue(TextValueProperty, value);
+                if (value != TextValue)
+                {
+                    SetValue(TextValueProperty, value);
+                }
             }
         }
 
