@@ -391,7 +391,7 @@ namespace PelveTro
             // The alias assigned here replaces the one from the line above, so the stored alias is
             // unique across all sites, not only within this one.
             rvm.RpChannel.Alias = GetMultiStationNewChannelAlias();
-            rvm.RpChannel.ServiceType = 0;
+            rvm.RpChannel.ServiceType = (int)emRepeaterChannelType.VoiceChannel;
             // FreqID 21 takes its receive base from range 501 and its transmit base from range
             // 503. Every other FreqID uses its own range for both. Rx is the first key plus 75000
             // and Tx is the first key plus 10000000. A first key of 400000000 gives Rx 400075000
@@ -468,7 +468,7 @@ namespace PelveTro
             rvm.RpChannel = new ChannelViewModel();
             rvm.RpChannel.Alias = GetNewChannelAlias(svm.Repeaters);
             rvm.RpChannel.Alias = GetMultiStationNewChannelAlias();
-            rvm.RpChannel.ServiceType = 1;
+            rvm.RpChannel.ServiceType = (int)emRepeaterChannelType.DataChannel;
             rvm.DeviceType = emDeviceType.RepeaterSlaveData;
             if (svm.SiteComm.FreqID == 21)
             {
@@ -556,12 +556,12 @@ namespace PelveTro
             foreach (RepeaterViewModel r in siVMs.Sites[indexOfSites].Repeaters)
             {
                 r.CapacityInSite = reCount;
-                if (r.RpChannel.ServiceType == 0)
+                if (r.RpChannel.ServiceType == (int)emRepeaterChannelType.VoiceChannel)
                 {
                     indexer++;
                     r.Index = indexer;
                 }
-                else if(r.RpChannel.ServiceType == 1)
+                else if(r.RpChannel.ServiceType == (int)emRepeaterChannelType.DataChannel)
                 {
                     indexer2++;
                     r.Index = indexer2 + 15;
@@ -705,7 +705,7 @@ namespace PelveTro
             {
                 foreach (RepeaterViewModel r in s.Repeaters)
                 {
-                    if (r.RpChannel.ServiceType == 1)
+                    if (r.RpChannel.ServiceType == (int)emRepeaterChannelType.DataChannel)
                     {
                         r.DeviceType = emDeviceType.RepeaterSlaveData;
                     }

@@ -29,6 +29,7 @@ namespace PelveTro
         /// ReperterIndex must lie in 1..8.
         /// </summary>
         private const int MaxRepeaterIndex = 8; //固定只能放8个转发的最大repeater数量
+        private const int MaxHomeGroups = 240;
 
         private SitesViewModel SitesModel;
 
@@ -268,13 +269,13 @@ namespace PelveTro
             // above, these branches keep exactly one master or sub-master among the repeaters of
             // the current site. If another repeater holds the role, choosing 1 or 4 is refused.
             // If none holds it, choosing anything else is refused.
-            if ((existMaster && (newitem.ItemData == 1u)) || (existMaster && (newitem.ItemData == 4u)))
+            if ((existMaster && (newitem.ItemData == (uint)emDeviceType.RepeaterMaster)) || (existMaster && (newitem.ItemData == (uint)emDeviceType.RepeaterSubMaster)))
             {
                 e.AddedItems[0] = e.RemovedItems[0];
                 MessageBox.Show(getResString("OnlyOneMaster","Only one Master!"));
                 return;
             }
-            else if (!existMaster && (newitem.ItemData != 1u) && (!existMaster && newitem.ItemData != 4u))
+            else if (!existMaster && (newitem.ItemData != (uint)emDeviceType.RepeaterMaster) && (!existMaster && newitem.ItemData != (uint)emDeviceType.RepeaterSubMaster))
             {
                 e.AddedItems[0] = e.RemovedItems[0];
                 string tipMsg = getResString("MustReserved","Must reserve 1 Master!");
@@ -505,7 +506,7 @@ namespace PelveTro
             for (int i = 0; i < indexItemsFaceCounts.Length; i++)
             {
                 // An index already used by 240 other groups is hidden from the drop-down.
-                if (indexItemsFaceCounts[i] >= 240)//满了
+                if (indexItemsFaceCounts[i] >= MaxHomeGroups)//满了
                 {
                     homeItem = selectedHG.FindHomeItem(selectedHG.ReIndexItems, i + 1);
                     if (homeItem != null)
@@ -606,7 +607,7 @@ namespace PelveTro
                 // CapacityInSite. Example: with CapacityInSite 2, index 1 used 240 times and index
                 // 2 used 10 times, the result is 2. The result is -1 when every allowed index is
                 // full.
-                if ((indexItemsFaceCounts[i] < 240) && (i + 1 <= thisRepeater.CapacityInSite))//最大值不能小于 本机子数量
+                if ((indexItemsFaceCounts[i] < MaxHomeGroups) && (i + 1 <= thisRepeater.CapacityInSite))//最大值不能小于 本机子数量
                 {
                     return i + 1;
                 }
@@ -635,7 +636,6 @@ namespace PelveTro
             }
 
             bool existItem = false;
-            int MaxHomeGroups = 240;
             int i = 1;
             // Scans group IDs 1..240 for the first one no home group uses. If all 240 are taken,
             // the loop leaves i at 241 and -1 is returned.

@@ -33,7 +33,7 @@ namespace PelveTro
             }
         }
 
-        private int repeaterType = 2;
+        private int repeaterType = (int)emDeviceType.RepeaterSlave;
         public int RepeaterType
         {
             get { return repeaterType; }

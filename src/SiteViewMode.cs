@@ -53,7 +53,7 @@ namespace PelveTro
                 repeaterChannelVoicecNum = 0;
                 foreach (RepeaterViewModel rep in Repeaters)
                 {
-                    if (rep.RpChannel.ServiceType == 0)
+                    if (rep.RpChannel.ServiceType == (int)emRepeaterChannelType.VoiceChannel)
                     {
                         repeaterChannelVoicecNum++;
                     }
@@ -72,7 +72,7 @@ namespace PelveTro
                 repeaterChannelDataNum = 0;
                 foreach (RepeaterViewModel rep in Repeaters)
                 {
-                    if (rep.RpChannel.ServiceType == 1)
+                    if (rep.RpChannel.ServiceType == (int)emRepeaterChannelType.DataChannel)
                     {
                         repeaterChannelDataNum++;
                     }

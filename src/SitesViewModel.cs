@@ -279,7 +279,7 @@ namespace PelveTro
             siteComm.BeaconDuration = GetIntValue(beaconElement, XDataStringDefine.Duration);
 
             //文件格式1.05以上
-            if (CurrentVersion > 1)
+            if (CurrentVersion > (int)FileVersionEnum.Ver1_00_01_00)
             {
                 //Phone
                 XElement phoneElement = commonEle.Element(XDataStringDefine.PhoneNode);
