@@ -164,13 +164,12 @@ namespace PelveTro
         /// <returns></returns>
         private double ConvertDisplayValueToMemValue(double displayValue)
         {
-            int linkedChannelMemValue = 0;
             // Display to mem: floor the step count, then scale. Example: MinValue 10, Increment
             // 0.5, MemMinValue 0, MemIncrement 1, display 12.2 gives 4.4, then 4, so mem is 4. The
             // int cast truncates toward zero, after rounding to six decimals so that a step count
             // such as 2.9999999999999996 counts as 3.
-            linkedChannelMemValue = (int)Math.Round((displayValue - MinValue) / Increment, 6);
-            return linkedChannelMemValue * MemIncrement + MemMinValue;
+            int stepCount = (int)Math.Round((displayValue - MinValue) / Increment, 6);
+            return stepCount * MemIncrement + MemMinValue;
         }
 
         /// <summary>
@@ -180,11 +179,10 @@ namespace PelveTro
         /// <returns>显示值</returns>
         private double ConvertMemValueToDisplayValue(double memValue)
         {
-            int linkedChannelMemValue = 0;
             // Mem to display, the inverse of the above. Using the same settings, mem 4 gives 10 +
             // 4 * 0.5 = 12.
-            linkedChannelMemValue = (int)Math.Round((memValue - this.MemMinValue) / MemIncrement, 6);
-            return linkedChannelMemValue * this.Increment + MinValue;
+            int stepCount = (int)Math.Round((memValue - this.MemMinValue) / MemIncrement, 6);
+            return stepCount * this.Increment + MinValue;
         }
         /// <summary>
         /// 设置特殊字符串值
@@ -457,7 +455,7 @@ namespace PelveTro
          
             string textEntered = e.Text;
             TextBox textBox = sender as TextBox;
-            string newString = textBox.Text.ToString();
+            string newString = textBox.Text;
             try
             {
                 // An empty AllowInputText means no character filter. It comes first, because the

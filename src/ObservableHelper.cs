@@ -23,7 +23,6 @@ namespace PelveTro
             MemberExpression expression;
             if (body != null)
             {
-                body = (UnaryExpression)propertyExpression.Body;
                 expression = body.Operand as MemberExpression;
             }
             else

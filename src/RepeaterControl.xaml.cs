@@ -472,7 +472,6 @@ namespace PelveTro
             HomeGroupViewModel selectedHG = HomeGroupGrid.SelectedItem as HomeGroupViewModel;
 
             int [] indexItemsFaceCounts = new int[MaxRepeaterIndex];
-            Array.Clear(indexItemsFaceCounts, 0, indexItemsFaceCounts.Length);
 
             foreach (var hg in thisRepeater.HomeGroups)
             {
@@ -594,7 +593,6 @@ namespace PelveTro
             }
 
             int[] indexItemsFaceCounts = new int[MaxRepeaterIndex];
-            Array.Clear(indexItemsFaceCounts, 0, indexItemsFaceCounts.Length);
 
             foreach (var hg in thisRepeater.HomeGroups)
             {

@@ -105,10 +105,6 @@ namespace PelveTro
 
         public ChannelViewModel()
         {
-            if (FreqRange != null)
-            {
-                FreqRange.Clear();
-            }
             FreqRange = new Dictionary<int, Dictionary<double, double>>();
 
             Dictionary<double, double> tempRange = new Dictionary<double, double>();

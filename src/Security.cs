@@ -16,13 +16,12 @@ namespace PelveTro
         /// <returns></returns>
         public string SetEncryptData(string sourceData)
         {
-            string soureceData = sourceData;
-            if (soureceData.Length < DefaultData.Length)
+            if (sourceData.Length < DefaultData.Length)
             {
-                soureceData = soureceData.PadRight(DefaultData.Length, 'F');
+                sourceData = sourceData.PadRight(DefaultData.Length, 'F');
             }
             byte[] byteData = new byte[DefaultData.Length / 2];
-            SetStringToByteArray(ref byteData, soureceData, DefaultData.Length);
+            SetStringToByteArray(ref byteData, sourceData, DefaultData.Length);
             BitArray reData = new BitArray(byteData);
             byte[] byteKey = System.Text.Encoding.Default.GetBytes(ModulusData);
             BitArray key = new BitArray(byteKey);
@@ -92,11 +91,9 @@ namespace PelveTro
         /// <param name="len"></param>
         private void SetStringToByteArray(ref byte[] byteArray, string baseString, int len)
         {
-            byte temp = 0;
             for (int i = 0; i < len; i += 2)
             {
-                temp = Convert.ToByte(baseString.Substring(i, 2), 16);
-                byteArray[i / 2] = temp;
+                byteArray[i / 2] = Convert.ToByte(baseString.Substring(i, 2), 16);
             }
         }
 

@@ -49,7 +49,7 @@ namespace PelveTro
                     int currentSite = this.SitesModel.CurrentSite;
                     if (currentSite >= 0 && currentSite <= this.SitesModel.Sites.Count)
                     {
-                        ObservableCollection<RepeaterViewModel> repeaters = this.SitesModel.Sites[currentSite].Repeaters; ;
+                        ObservableCollection<RepeaterViewModel> repeaters = this.SitesModel.Sites[currentSite].Repeaters;
                         // Every repeater of the current site is corrected against the ranges held
                         // by its first repeater.
                         UserComboBoxItem item = e.AddedItems[0] as UserComboBoxItem;//新添加的频段对象， UserComboBoxItem类型
@@ -143,7 +143,7 @@ namespace PelveTro
             }
             enume.Dispose();
 
-            return within ? false : true;
+            return !within;
         }
 
         /// <summary>
