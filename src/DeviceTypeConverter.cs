@@ -27,7 +27,7 @@ namespace PelveTro
                     return "Images/Radio.png";
                 case emDeviceType.RepeaterMaster:
                     return "Images/RepeaterMaster.png";
-					 case emDeviceType.RepeaterSlave:
+                case emDeviceType.RepeaterSlave:
                     return "Images/RepeaterSlave.png";
                 case emDeviceType.RepeaterSubMaster:
                     return "Images/RepeaterMaster.png";

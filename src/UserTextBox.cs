@@ -19,7 +19,6 @@ namespace PelveTro
         #region Define Property
 
         public static readonly DependencyProperty TextValueProperty = DependencyProperty.Register("TextValue", typeof(string), typeof(UserTextBox), new PropertyMetadata("Hello World", new PropertyChangedCallback(OnPropertyCallBack)));
-        private bool Bselect;
         private int PreCursor;
         private string PreString;
         private string PreStringOld;
