@@ -66,8 +66,8 @@ namespace PelveTro
             // site k. For n sites, every column after n is hidden. For example, 3 sites hide
             // adjacency columns 4-8 and group columns 4-16. A count of 0 or above 16 matches no
             // case, so every column stays visible.
-            int nRI = SitesModels.Sites.Count();
-            switch (nRI)
+            int siteCount = SitesModels.Sites.Count();
+            switch (siteCount)
             {            
                 // Hidden rather than Collapsed, so the hidden columns still take up their layout
                 // space.
@@ -300,9 +300,9 @@ namespace PelveTro
             }
             // The count box gets its own DataContext because its binding path, CurrentSiteCount,
             // is not on the shared view model.
-            var cs = new OnlySeeSetting();
-            cs.CurrentSiteCount = SitesModels.Sites.Count();
-            CapacitySite.DataContext = cs;
+            var siteCountSetting = new OnlySeeSetting();
+            siteCountSetting.CurrentSiteCount = SitesModels.Sites.Count();
+            CapacitySite.DataContext = siteCountSetting;
             // Each grid gets its own DataContext and binds ItemsSource to it directly.
             AdjacentSietDataGrid.DataContext = SitesModels.AdjMemberData;
 
@@ -310,72 +310,72 @@ namespace PelveTro
 
             // Maps a row number (0, 1, 2, ...) to a home group ID, in the order each group is
             // first met. Row numbers are consecutive from 0, and each group ID appears only once.
-            Dictionary<int, int> HGLData = new Dictionary<int, int>();
+            Dictionary<int, int> groupIdByRow = new Dictionary<int, int>();
 
-            // HGLData1[site, row] is 1 when that site carries the group on that row. The array
+            // siteGroupRows[site, row] is 1 when that site carries the group on that row. The array
             // allows 16 sites and 240 distinct groups; more of either throws
             // IndexOutOfRangeException. Example: if site 0 has groups 5 and 7 and site 1 has 7 and
             // 9, the rows are 5, 7, 9, and row 1 (group 7) is marked for both sites.
-            int[,] HGLData1 = new int[16, 240];
-            int nHGLCount = 0;
-            // oo is the site's position in Sites, not its SiteID.
-            int oo = 0;
+            int[,] siteGroupRows = new int[16, 240];
+            int groupRowCount = 0;
+            // siteIndex is the site's position in Sites, not its SiteID.
+            int siteIndex = 0;
             foreach (SiteViewMode item in SitesModels.Sites)
             {
                 // Only the first repeater's home groups count. A site with an empty Repeaters list
                 // throws here.
-                foreach(var item1  in item.Repeaters[0].HomeGroups)
+                foreach(var homeGroup  in item.Repeaters[0].HomeGroups)
                 {
 
                     // ContainsValue and FirstOrDefault scan the whole dictionary, so this part
                     // takes time quadratic in the number of groups.
-                    if (!HGLData.ContainsValue(item1.GroupID))
+                    if (!groupIdByRow.ContainsValue(homeGroup.GroupID))
                     {
-                        HGLData.Add(nHGLCount, item1.GroupID);
+                        groupIdByRow.Add(groupRowCount, homeGroup.GroupID);
                         // A new group takes the next free row number.
-                        HGLData1[oo, nHGLCount] = 1;
-                        nHGLCount++;
+                        siteGroupRows[siteIndex, groupRowCount] = 1;
+                        groupRowCount++;
                     }
                     else
                     {
                         // The value was found just above, so the lookup always hits. The default
                         // key 0 is never returned by mistake.
-                        int nIndex=HGLData.FirstOrDefault(q => q.Value == item1.GroupID).Key;
-                        HGLData1[oo, nIndex] = 1;
+                        int nIndex=groupIdByRow.FirstOrDefault(q => q.Value == homeGroup.GroupID).Key;
+                        siteGroupRows[siteIndex, nIndex] = 1;
                     }
                 }
-                oo++;
+                siteIndex++;
             }
 
             // The collection is cleared rather than replaced, so any binding that already holds it
             // keeps seeing the same instance.
             HomeGrouoListView.Clear();
-            for (int t = 0; t< HGLData.Count; t++)
+            for (int t = 0; t< groupIdByRow.Count; t++)
             {
                 // Keys 0..Count-1 are always present, so TryGetValue always overwrites this
                 // starting value.
-                int nKeys = 1;
-                HGLData.TryGetValue(t, out nKeys);
+                int groupID = 1;
+                groupIdByRow.TryGetValue(t, out groupID);
                 HomeGroupListViewModel newitem = new HomeGroupListViewModel();
-                newitem.HomeGroupListSiteID = nKeys;
+                newitem.HomeGroupListSiteID = groupID;
                 // Columns for sites beyond the actual count read 0 (false) and are hidden by the
                 // switch above.
-                newitem.HomeGroupListSite1Enable = Convert.ToBoolean(HGLData1[0, t]);
-                newitem.HomeGroupListSite2Enable = Convert.ToBoolean(HGLData1[1, t]);
-                newitem.HomeGroupListSite3Enable = Convert.ToBoolean(HGLData1[2, t]);
-                newitem.HomeGroupListSite4Enable = Convert.ToBoolean(HGLData1[3, t]);
-                newitem.HomeGroupListSite5Enable = Convert.ToBoolean(HGLData1[4, t]);
-                newitem.HomeGroupListSite6Enable = Convert.ToBoolean(HGLData1[5, t]);
-                newitem.HomeGroupListSite7Enable = Convert.ToBoolean(HGLData1[6, t]);
-                newitem.HomeGroupListSite8Enable = Convert.ToBoolean(HGLData1[7, t]);
-                newitem.HomeGroupListSite9Enable = Convert.ToBoolean(HGLData1[8, t]);
-                newitem.HomeGroupListSite10Enable = Convert.ToBoolean(HGLData1[9, t]);
-                newitem.HomeGroupListSite11Enable = Convert.ToBoolean(HGLData1[10, t]);
-                newitem.HomeGroupListSite12Enable = Convert.ToBoolean(HGLData1[11, t]);
-                newitem.HomeGroupListSite13Enable = Convert.ToBoolean(HGLData1[12, t]);
-                newitem.HomeGroupListSite14Enable = Convert.ToBoolean(HGLData1[13, t]);
-                newitem.HomeGroupListSite15Enable = Convert.ToBoolean(HGLData1[14, t]);
-                newitem.HomeGroupListSite16Enable = Convert.ToBoolean(HGLData1[15, t]);
+                newitem.HomeGroupListSite1Enable = Convert.ToBoolean(siteGroupRows[0, t]);
+                newitem.HomeGroupListSite2Enable = Convert.ToBoolean(siteGroupRows[1, t]);
+                newitem.HomeGroupListSite3Enable = Convert.ToBoolean(siteGroupRows[2, t]);
+                newitem.HomeGroupListSite4Enable = Convert.ToBoolean(siteGroupRows[3, t]);
+                newitem.HomeGroupListSite5Enable = Convert.ToBoolean(siteGroupRows[4, t]);
+                newitem.HomeGroupListSite6Enable = Convert.ToBoolean(siteGroupRows[5, t]);
+                newitem.HomeGroupListSite7Enable = Convert.ToBoolean(siteGroupRows[6, t]);
+                newitem.HomeGroupListSite8Enable = Convert.ToBoolean(siteGroupRows[7, t]);
+                newitem.HomeGroupListSite9Enable = Convert.ToBoolean(siteGroupRows[8, t]);
+                newitem.HomeGroupListSite10Enable = Convert.ToBoolean(siteGroupRows[9, t]);
+                newitem.HomeGroupListSite11Enable = Convert.ToBoolean(siteGroupRows[10, t]);
+                newitem.HomeGroupListSite12Enable = Convert.ToBoolean(siteGroupRows[11, t]);
+                newitem.HomeGroupListSite13Enable = Convert.ToBoolean(siteGroupRows[12, t]);
+                newitem.HomeGroupListSite14Enable = Convert.ToBoolean(siteGroupRows[13, t]);
+                newitem.HomeGroupListSite15Enable = Convert.ToBoolean(siteGroupRows[14, t]);
+                newitem.HomeGroupListSite16Enable = Convert.ToBoolean(siteGroupRows[15, t]);
 
                 HomeGrouoListView.Add(newitem);
             }
@@ -407,28 +407,28 @@ namespace PelveTro
                 if (tSelectRow > -1)
                 {
                     // The code treats this row value as the newly chosen slot value.
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent1;
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent1;
                     // 0 ("None") may repeat in any number of slots, so it is never treated as a
                     // duplicate.
-                    if (FindSameAdjacentSiteVale(gg, 1, tSelectRow) && gg != 0)
+                    if (FindSameAdjacentSiteVale(newValue, 1, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
+                        String previousText = item.ItemText;
                         // "None" maps back to index 0. Any other text must parse as an integer, or
                         // Convert.ToInt32 throws FormatException.
-                        if (ss == "None")
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent1 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent1 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent1 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
                         // This is the only place a choice reaches SiteComm. An undone duplicate
                         // never reaches it.
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite1ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite1ID = newValue;
                     }
                 }
             }
@@ -442,22 +442,22 @@ namespace PelveTro
                 int tSelectRow = AdjacentSietDataGrid.SelectedIndex;
                 if (tSelectRow > -1)
                 {
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent2;
-                    if (FindSameAdjacentSiteVale(gg, 2, tSelectRow) && gg != 0)
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent2;
+                    if (FindSameAdjacentSiteVale(newValue, 2, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
-                        if (ss == "None")
+                        String previousText = item.ItemText;
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent2 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent2 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent2 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite2ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite2ID = newValue;
                     }
                 }
             }
@@ -471,22 +471,22 @@ namespace PelveTro
                 int tSelectRow = AdjacentSietDataGrid.SelectedIndex;
                 if (tSelectRow > -1)
                 {
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent3;
-                    if (FindSameAdjacentSiteVale(gg, 3, tSelectRow) && gg != 0)
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent3;
+                    if (FindSameAdjacentSiteVale(newValue, 3, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
-                        if (ss == "None")
+                        String previousText = item.ItemText;
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent3 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent3 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent3 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite3ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite3ID = newValue;
                     }
                 }
             }
@@ -500,22 +500,22 @@ namespace PelveTro
                 int tSelectRow = AdjacentSietDataGrid.SelectedIndex;
                 if (tSelectRow > -1)
                 {
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent4;
-                    if (FindSameAdjacentSiteVale(gg, 4, tSelectRow) && gg != 0)
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent4;
+                    if (FindSameAdjacentSiteVale(newValue, 4, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
-                        if (ss == "None")
+                        String previousText = item.ItemText;
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent4 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent4 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent4 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite4ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite4ID = newValue;
                     }
                 }
             }
@@ -529,22 +529,22 @@ namespace PelveTro
                 int tSelectRow = AdjacentSietDataGrid.SelectedIndex;
                 if (tSelectRow > -1)
                 {
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent5;
-                    if (FindSameAdjacentSiteVale(gg, 5, tSelectRow) && gg != 0)
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent5;
+                    if (FindSameAdjacentSiteVale(newValue, 5, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
-                        if (ss == "None")
+                        String previousText = item.ItemText;
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent5 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent5 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent5 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite5ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite5ID = newValue;
                     }
                 }
             }
@@ -558,22 +558,22 @@ namespace PelveTro
                 int tSelectRow = AdjacentSietDataGrid.SelectedIndex;
                 if (tSelectRow > -1)
                 {
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent6;
-                    if (FindSameAdjacentSiteVale(gg, 6, tSelectRow) && gg != 0)
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent6;
+                    if (FindSameAdjacentSiteVale(newValue, 6, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
-                        if (ss == "None")
+                        String previousText = item.ItemText;
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent6 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent6 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent6 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite6ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite6ID = newValue;
                     }
                 }
             }
@@ -587,22 +587,22 @@ namespace PelveTro
                 int tSelectRow = AdjacentSietDataGrid.SelectedIndex;
                 if (tSelectRow > -1)
                 {
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent7;
-                    if (FindSameAdjacentSiteVale(gg, 7, tSelectRow) && gg != 0)
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent7;
+                    if (FindSameAdjacentSiteVale(newValue, 7, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
-                        if (ss == "None")
+                        String previousText = item.ItemText;
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent7 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent7 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent7 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite7ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite7ID = newValue;
                     }
                 }
             }
@@ -616,22 +616,22 @@ namespace PelveTro
                 int tSelectRow = AdjacentSietDataGrid.SelectedIndex;
                 if (tSelectRow > -1)
                 {
-                    int gg = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent8;
-                    if (FindSameAdjacentSiteVale(gg, 8, tSelectRow) && gg != 0)
+                    int newValue = SitesModels.AdjMemberData[tSelectRow].ValueAdjacent8;
+                    if (FindSameAdjacentSiteVale(newValue, 8, tSelectRow) && newValue != 0)
                     {
-                        String ss = item.ItemText;
-                        if (ss == "None")
+                        String previousText = item.ItemText;
+                        if (previousText == "None")
                         {
                             SitesModels.AdjMemberData[tSelectRow].ValueAdjacent8 = 0;
                         }
                         else
                         {
-                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent8 = Convert.ToInt32(ss);
+                            SitesModels.AdjMemberData[tSelectRow].ValueAdjacent8 = Convert.ToInt32(previousText);
                         }
                     }
                     else
                     {
-                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite8ID = gg;
+                        SitesModels.Sites[tSelectRow].SiteComm.AdjacentSite8ID = newValue;
                     }
                 }
             }
@@ -649,22 +649,22 @@ namespace PelveTro
             bool Result = false;
             // The eight slot values are collected so that one loop can compare them by position.
             // Position i holds slot i+1.
-            ArrayList myAdj = new ArrayList();
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent1);
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent2);
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent3);
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent4);
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent5);
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent6);
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent7);
-            myAdj.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent8);
-            for (int i = 0; i < myAdj.Count; i++)
+            ArrayList adjacentValues = new ArrayList();
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent1);
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent2);
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent3);
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent4);
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent5);
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent6);
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent7);
+            adjacentValues.Add(SitesModels.AdjMemberData[nSelectRow].ValueAdjacent8);
+            for (int i = 0; i < adjacentValues.Count; i++)
             {
                 if (i != (nIndex - 1))
                 {
                     // The list holds only int values, so this unboxing cast always succeeds.
-                    int tt = (int)myAdj[i];
-                    if (tt == Value)
+                    int slotValue = (int)adjacentValues[i];
+                    if (slotValue == Value)
                     {
                         Result = true;
                         break;
