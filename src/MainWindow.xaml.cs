@@ -17,7 +17,7 @@ namespace PelveTro
 {
     public partial class MainWindow : Window
     {
-        private IXptTreeItem Gixti;
+        private IXptTreeItem selectedTreeItem;
         /// <summary>
         /// This file is the source of default data for both startup and AddSiteMenu_Click.
         /// </summary>
@@ -65,8 +65,8 @@ namespace PelveTro
         /// <summary>
         /// Keeps siVMs.CurrentSite in step with the selection, because the add-repeater menus
         /// always add to CurrentSite. A repeater maps to the index of the site that holds it, and a
-        /// site maps to its own index by reference. Gixti records the item so the mouse handlers
-        /// can rebuild the same panel.
+        /// site maps to its own index by reference. selectedTreeItem records the item so the mouse
+        /// handlers can rebuild the same panel.
         /// </summary>
         private void treeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<Object> e)
         {
@@ -99,12 +99,12 @@ namespace PelveTro
             }
             InfosGrid.DataContext = e.NewValue;
             // Every item shown in the tree must implement IXptTreeItem, or this cast throws.
-            IXptTreeItem ixti = (IXptTreeItem)e.NewValue;
-            Gixti = ixti;
+            IXptTreeItem treeItem = (IXptTreeItem)e.NewValue;
+            selectedTreeItem = treeItem;
 
             // Sites show the site panel together with the import and export bar. Repeaters show
             // the repeater panel and hide that bar.
-            if (ixti.DeviceType == emDeviceType.Site)
+            if (treeItem.DeviceType == emDeviceType.Site)
             {
                 SiteCommControl siteComm = new SiteCommControl(siVMs);
                 InfosGrid.Children.Add(siteComm);
@@ -120,8 +120,9 @@ namespace PelveTro
         }
 
         /// <summary>
-        /// The panel is chosen from Gixti, the item recorded by the last selection change, not from
-        /// the clicked item. Setting Handled stops the click from routing further up the tree.
+        /// The panel is chosen from selectedTreeItem, the item recorded by the last selection change,
+        /// not from the clicked item. Setting Handled stops the click from routing further up the
+        /// tree.
         /// </summary>
         private void TreeViewItem_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -130,7 +131,7 @@ namespace PelveTro
             if (treeViewItem != null)
             {
                 InfosGrid.Children.Clear();
-                if (Gixti.DeviceType == emDeviceType.Site)
+                if (selectedTreeItem.DeviceType == emDeviceType.Site)
                 {
                     SiteCommControl siteComm = new SiteCommControl(siVMs);
                     InfosGrid.Children.Add(siteComm);
@@ -154,7 +155,7 @@ namespace PelveTro
             if (treeViewItem != null)
             {
                 InfosGrid.Children.Clear();
-                if (Gixti.DeviceType == emDeviceType.Site)
+                if (selectedTreeItem.DeviceType == emDeviceType.Site)
                 {
                     SiteCommControl siteComm = new SiteCommControl(siVMs);
                     InfosGrid.Children.Add(siteComm);
@@ -551,20 +552,20 @@ namespace PelveTro
             // of the removed repeater are dropped, and those after it move down by one.
             int rptVCount = siVMs.Sites[indexOfSites].RepeaterChannelVoiceNum;
             ObservableCollection<HomeGroupViewModel> hgDelList = new ObservableCollection<HomeGroupViewModel>();
-            int indexer = 0;
-            int indexer2 = 0;
+            int voiceIndex = 0;
+            int dataIndex = 0;
             foreach (RepeaterViewModel r in siVMs.Sites[indexOfSites].Repeaters)
             {
                 r.CapacityInSite = reCount;
                 if (r.RpChannel.ServiceType == (int)emRepeaterChannelType.VoiceChannel)
                 {
-                    indexer++;
-                    r.Index = indexer;
+                    voiceIndex++;
+                    r.Index = voiceIndex;
                 }
                 else if(r.RpChannel.ServiceType == (int)emRepeaterChannelType.DataChannel)
                 {
-                    indexer2++;
-                    r.Index = indexer2 + 15;
+                    dataIndex++;
+                    r.Index = dataIndex + 15;
                 }
 
                 if (r.HomeGroups != null)
@@ -680,21 +681,21 @@ namespace PelveTro
 
         private void btnImportFile_Click(object sender, RoutedEventArgs e)
         {
-            OpenFileDialog op = new OpenFileDialog();
-            op.Title = "Open the XML file";
-            op.Filter = "XML File|*.xml|All File|*.*||";
-            if (op.ShowDialog() == false)
+            OpenFileDialog openDialog = new OpenFileDialog();
+            openDialog.Title = "Open the XML file";
+            openDialog.Filter = "XML File|*.xml|All File|*.*||";
+            if (openDialog.ShowDialog() == false)
             {
                 return;
             }
-            if (!op.CheckPathExists)
+            if (!openDialog.CheckPathExists)
             {
                 return;
             }
             // A file that isn't a sites file gives null, which fails the import and leaves Sites
             // as the emptied list. In a loaded file, data repeaters are identified by ServiceType 1
             // and given the same device type that AddDataRepeaterMenu_Click sets.
-            ObservableCollection<SiteViewMode> loadedSites = siVMs.GetSites(op.FileName, 0);
+            ObservableCollection<SiteViewMode> loadedSites = siVMs.GetSites(openDialog.FileName, 0);
             if (loadedSites == null)
             {
                 MessageBox.Show(getResString("ImportFail", "Import Fail!"));
@@ -726,16 +727,16 @@ namespace PelveTro
 
         private void btnExportFile_Click(object sender, RoutedEventArgs e)
         {
-            SaveFileDialog sA = new SaveFileDialog();
-            sA.Title = "Save the XML file";
-            sA.Filter = "XML File|*.xml|All File|*.*||";
-            sA.OverwritePrompt = false;
-            if (sA.ShowDialog() == false)
+            SaveFileDialog saveDialog = new SaveFileDialog();
+            saveDialog.Title = "Save the XML file";
+            saveDialog.Filter = "XML File|*.xml|All File|*.*||";
+            saveDialog.OverwritePrompt = false;
+            if (saveDialog.ShowDialog() == false)
             {
                 return;
             }
 
-            if (!sA.CheckPathExists)
+            if (!saveDialog.CheckPathExists)
             {
                 return;
             }
@@ -743,24 +744,24 @@ namespace PelveTro
             // file is copied to ".temp" and deleted before writing. If WriteSites fails, the copy
             // is restored over the target. The ".temp" copy is removed whether the write succeeds
             // or fails.
-            if (File.Exists(sA.FileName))
+            if (File.Exists(saveDialog.FileName))
             {
                 string overWriteInfo = getResString("FileExist", "already exists. $$ Do you want to replace it?");
                 // In this resource string "$$" marks where the line break goes.
                 overWriteInfo = overWriteInfo.Replace("$$", "\r\n");
-                if (System.Windows.MessageBox.Show("'" + sA.FileName + "'" + overWriteInfo, sA.Title, MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.No)
+                if (System.Windows.MessageBox.Show("'" + saveDialog.FileName + "'" + overWriteInfo, saveDialog.Title, MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.No)
                 {
                     return;
                 }
-                File.Copy(sA.FileName, sA.FileName + ".temp");
-                File.Delete(sA.FileName);
+                File.Copy(saveDialog.FileName, saveDialog.FileName + ".temp");
+                File.Delete(saveDialog.FileName);
             }
 
-            if (!siVMs.WriteSites(sA.FileName))
+            if (!siVMs.WriteSites(saveDialog.FileName))
             {
-                if (File.Exists(sA.FileName + ".temp"))
+                if (File.Exists(saveDialog.FileName + ".temp"))
                 {
-                    File.Copy(sA.FileName + ".temp", sA.FileName, true);
+                    File.Copy(saveDialog.FileName + ".temp", saveDialog.FileName, true);
                 }
                 MessageBox.Show(getResString("ExportFail", "Export Fail!"));
             }
@@ -768,7 +769,7 @@ namespace PelveTro
             {
                 MessageBox.Show(getResString("ExportSuss", "Export Successful!"));
             }
-            File.Delete(sA.FileName + ".temp");
+            File.Delete(saveDialog.FileName + ".temp");
 
         }
 

@@ -128,20 +128,20 @@ namespace PelveTro
                 return false;
             }
 
-            var enume = range.GetEnumerator();
+            var enumerator = range.GetEnumerator();
             bool within = false;
 
             // Each entry is an inclusive band from Key to Value. Falling inside any one band is
             // enough.
-            while (enume.MoveNext())
+            while (enumerator.MoveNext())
             {
-                if (newValue >= enume.Current.Key && newValue <= enume.Current.Value)
+                if (newValue >= enumerator.Current.Key && newValue <= enumerator.Current.Value)
                 {
                     within = true;
                     break;
                 }
             }
-            enume.Dispose();
+            enumerator.Dispose();
 
             return !within;
         }
@@ -162,7 +162,7 @@ namespace PelveTro
             }
             else
             {
-                bool Valid = false;
+                bool nameExists = false;
                 int currentSite = SitesModel.CurrentSite;
                 if (currentSite > -1 && currentSite < 31)
                 {
@@ -180,13 +180,13 @@ namespace PelveTro
                                 // the last accepted name.
                                 t.Text = t.preString;
                                 t.Text = t.preStringOld;
-                                Valid = true;
+                                nameExists = true;
                                 break;
                             }
                         }
                     }
                 }
-                if (!Valid)
+                if (!nameExists)
                 {
                     // preStringOld advances only when the name is accepted, so a rejected entry is
                     // never used as a restore point.
@@ -229,12 +229,13 @@ namespace PelveTro
             int index = (int)t.NumericValue;
             int oldIndex = (int)t.OldValue;
             int currentSite = SitesModel.CurrentSite;
-            bool Valid = false, Valid2 = false;
+            bool idTaken = false, oldIdTaken = false;
             if (currentSite > -1 && currentSite < SitesModel.Sites.Count)
             {
                 SiteViewMode mode = SitesModel.Sites[currentSite];
 
-                // Valid marks a clash with the typed ID, and Valid2 a clash with the previous ID.
+                // idTaken marks a clash with the typed ID, and oldIdTaken a clash with the previous
+                // ID.
                 // The current site itself is skipped, so keeping its own ID is never a clash.
                 foreach (var site in SitesModel.Sites)//判断是否存在
                 {
@@ -242,31 +243,31 @@ namespace PelveTro
                     {
                         if (site.SiteID == index)
                         {
-                            Valid = true;
+                            idTaken = true;
                         }
                         if (site.SiteID == oldIndex)
                         {
-                            Valid2 = true;
+                            oldIdTaken = true;
                         }
                     }
 
                 }
-                if (Valid)//存在同ID
+                if (idTaken)//存在同ID
                 {
                     // The typed ID is already held by another site, so the current site takes the
                     // lowest ID from 1 to 30 that no other site holds. Only when all of them are
                     // taken does it fall back to the old ID.
                     for (int j = 1; j < 31; j++)
                     {
-                        bool Valid_ = false;
+                        bool taken = false;
                         foreach (var site in SitesModel.Sites)//判断是否存在为J的ID
                         {
                             if ((site != mode) && (site.SiteID == j))
                             {
-                                Valid_ = true;
+                                taken = true;
                             }
                         }
-                        if (Valid_ == false)//不存在
+                        if (taken == false)//不存在
                         {
                             mode.SiteID = j;
                             SiteIDCmb.ValueText.Text = j.ToString();
@@ -278,9 +279,9 @@ namespace PelveTro
                     mode.SiteID = oldIndex;
                     SiteIDCmb.ValueText.Text = oldIndex.ToString();
                 }
-                if (Valid2)
+                if (oldIdTaken)
                 {
-                    if (Valid)
+                    if (idTaken)
                     {
                         // This is reached only when the search above found no free ID: the typed
                         // ID clashed and the old ID is also held by another site. It searches
@@ -288,7 +289,7 @@ namespace PelveTro
                         // candidates are 30, 31, 1, 2 and so on.
                         for (int j = 1; j < 31; j++)
                         {
-                            bool Valid_ = false;
+                            bool taken = false;
                             int i = oldIndex + j;
                             if (i > 31)
                             {
@@ -298,10 +299,10 @@ namespace PelveTro
                             {
                                 if ((site != mode) && (site.SiteID == i))
                                 {
-                                    Valid_ = true;
+                                    taken = true;
                                 }
                             }
-                            if (Valid_ == false)//不存在
+                            if (taken == false)//不存在
                             {
                                 mode.SiteID = i;
                                 SiteIDCmb.ValueText.Text = i.ToString();
