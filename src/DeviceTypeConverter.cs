@@ -221,9 +221,9 @@ namespace PelveTro
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             //value为要转换的对象，parameter 为转换的参数
-            Boolean type = (Boolean)value;
+            Boolean visible = (Boolean)value;
 
-            if(type)
+            if(visible)
             {
                 return Visibility.Visible;
             }

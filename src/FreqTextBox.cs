@@ -175,11 +175,11 @@ namespace PelveTro
         {            
             #region 實現
 
-            double reTurn = 0;
+            double megahertz = 0;
             // Only digits and one decimal point parse. A sign, spaces or group separators make the
             // parse fail and give 0. Example: "433.125" gives 433125000.
-            double.TryParse(text, NumberStyles.AllowDecimalPoint, LanguageFormat, out reTurn);
-            return reTurn * 1000000;
+            double.TryParse(text, NumberStyles.AllowDecimalPoint, LanguageFormat, out megahertz);
+            return megahertz * 1000000;
             #endregion
         }
 
@@ -196,7 +196,7 @@ namespace PelveTro
             {
                 return false;
             }
-            bool flag = false;
+            bool inRange = false;
 
             foreach (KeyValuePair<double, double> item in TextValueRange)
             {
@@ -205,13 +205,13 @@ namespace PelveTro
                 {
                     if (newValue <= item.Value)
                     {
-                        flag = true;
+                        inRange = true;
                         break;
                     }
                 }
 
             }
-            return !flag;
+            return !inRange;
             #endregion
         }
 

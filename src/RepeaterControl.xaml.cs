@@ -415,11 +415,11 @@ namespace PelveTro
         {
             foreach (var site in SitesViews.Sites)
             {
-                foreach (var rif in site.Repeaters)
+                foreach (var repeater in site.Repeaters)
                 {
-                    if (rif != curRepeater)
+                    if (repeater != curRepeater)
                     {
-                        if (rif.RpChannel.Alias == channelName)
+                        if (repeater.RpChannel.Alias == channelName)
                         {
                             return true;
                         }
@@ -440,22 +440,22 @@ namespace PelveTro
             List<string> aliaseList = new List<string>();
             foreach (var site in SitesViews.Sites)
             {
-                foreach (var rif in site.Repeaters)
+                foreach (var repeater in site.Repeaters)
                 {
-                    aliaseList.Add(rif.RpChannel.Alias);
+                    aliaseList.Add(repeater.RpChannel.Alias);
                 }
             }
 
             // Returns the first "CH X" + n not yet used. For example, if "CH X1" and "CH X2"
             // exist, the result is "CH X3". The loop ends because the list is finite.
             int i = 1;
-            string tmpStr = "CH X" + i;
-            while (aliaseList.Contains(tmpStr))
+            string alias = "CH X" + i;
+            while (aliaseList.Contains(alias))
             {
                 i++;
-                tmpStr = "CH X" + i;
+                alias = "CH X" + i;
             }
-            return tmpStr;
+            return alias;
         }
 
         /// <summary>
@@ -471,7 +471,7 @@ namespace PelveTro
 
             HomeGroupViewModel selectedHG = HomeGroupGrid.SelectedItem as HomeGroupViewModel;
 
-            int [] indexItemsFaceCounts = new int[MaxRepeaterIndex];
+            int [] indexUseCounts = new int[MaxRepeaterIndex];
 
             foreach (var hg in thisRepeater.HomeGroups)
             {
@@ -479,7 +479,7 @@ namespace PelveTro
                 {
                     // The selected row is left out of the count, so its own current index stays
                     // selectable.
-                    indexItemsFaceCounts[hg.ReperterIndex - 1]++; //转发序号已经被组选中的统计次数++
+                    indexUseCounts[hg.ReperterIndex - 1]++; //转发序号已经被组选中的统计次数++
                 }
             }
 
@@ -502,10 +502,10 @@ namespace PelveTro
 
             //处理下拉隐藏问题
             HomeItemsVisible homeItem = null;
-            for (int i = 0; i < indexItemsFaceCounts.Length; i++)
+            for (int i = 0; i < indexUseCounts.Length; i++)
             {
                 // An index already used by 240 other groups is hidden from the drop-down.
-                if (indexItemsFaceCounts[i] >= MaxHomeGroups)//满了
+                if (indexUseCounts[i] >= MaxHomeGroups)//满了
                 {
                     homeItem = selectedHG.FindHomeItem(selectedHG.ReIndexItems, i + 1);
                     if (homeItem != null)
@@ -592,20 +592,20 @@ namespace PelveTro
                 return 1;
             }
 
-            int[] indexItemsFaceCounts = new int[MaxRepeaterIndex];
+            int[] indexUseCounts = new int[MaxRepeaterIndex];
 
             foreach (var hg in thisRepeater.HomeGroups)
             {
-                indexItemsFaceCounts[hg.ReperterIndex - 1]++; //转发序号的统计次数++
+                indexUseCounts[hg.ReperterIndex - 1]++; //转发序号的统计次数++
             }
 
-            for (int i = 0; i < indexItemsFaceCounts.Length; i++)
+            for (int i = 0; i < indexUseCounts.Length; i++)
             {
                 // Returns the smallest index used by fewer than 240 groups and not above
                 // CapacityInSite. Example: with CapacityInSite 2, index 1 used 240 times and index
                 // 2 used 10 times, the result is 2. The result is -1 when every allowed index is
                 // full.
-                if ((indexItemsFaceCounts[i] < MaxHomeGroups) && (i + 1 <= thisRepeater.CapacityInSite))//最大值不能小于 本机子数量
+                if ((indexUseCounts[i] < MaxHomeGroups) && (i + 1 <= thisRepeater.CapacityInSite))//最大值不能小于 本机子数量
                 {
                     return i + 1;
                 }

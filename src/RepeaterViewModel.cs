@@ -246,14 +246,14 @@ namespace PelveTro
 
         public HomeGroupViewModel()
         {
-            for (int jj = 0; jj < 240; jj++)
+            for (int i = 0; i < 240; i++)
             {
-                reGroupIDItems.Add(new HomeItemsVisible(jj + 1, true));
+                reGroupIDItems.Add(new HomeItemsVisible(i + 1, true));
             }
 
-            for (int jj = 0; jj < 8; jj++)
+            for (int i = 0; i < 8; i++)
             {
-                ReIndexItems.Add(new HomeItemsVisible(jj + 1, true));
+                ReIndexItems.Add(new HomeItemsVisible(i + 1, true));
             }
         }
 

@@ -589,17 +589,17 @@ namespace PelveTro
             // Second pass once all repeaters are built: each home group's alias is replaced by the
             // channel alias of the repeater whose Index equals its ReperterIndex, overwriting the
             // owner's alias set in WriteHomeGroup.
-            var HGLEles = from re in repeaterListElement.Elements(XDataStringDefine.RepeaterNode)
+            var homeGroupLists = from re in repeaterListElement.Elements(XDataStringDefine.RepeaterNode)
                           where (null != re.Element(XDataStringDefine.HomeGroupListNode))
                           select re.Element(XDataStringDefine.HomeGroupListNode);
             string sAlias = string.Empty;
-            foreach (XElement HGLEle in HGLEles)
+            foreach (XElement homeGroupList in homeGroupLists)
             {
-                foreach (XElement HGEle in HGLEle.Elements(XDataStringDefine.HomeGroupNode))
+                foreach (XElement homeGroup in homeGroupList.Elements(XDataStringDefine.HomeGroupNode))
                 {
                     // An index with no matching repeater gives an empty alias.
-                    sAlias = GetChannelName(HGEle.Attribute(XDataStringDefine.ReperterIndexNode).Value, repeaterList);
-                    HGEle.SetAttributeValue(XDataStringDefine.AliasOfHomeGroup, sAlias);
+                    sAlias = GetChannelName(homeGroup.Attribute(XDataStringDefine.ReperterIndexNode).Value, repeaterList);
+                    homeGroup.SetAttributeValue(XDataStringDefine.AliasOfHomeGroup, sAlias);
                 }
             }
 
@@ -615,12 +615,12 @@ namespace PelveTro
         {
             // Matches by the text form of Index against the attribute text; the first matching
             // repeater wins when indexes repeat.
-            var chaNEles = from re in repeaterList
+            var channels = from re in repeaterList
                             where re.Index.ToString().Equals(index)
                             select re.RpChannel;
-            foreach (ChannelViewModel cha in chaNEles)
+            foreach (ChannelViewModel channel in channels)
             {
-                return cha.Alias;
+                return channel.Alias;
             }
             return string.Empty;
         }

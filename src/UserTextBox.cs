@@ -89,10 +89,10 @@ namespace PelveTro
         {
             base.OnTextChanged(e);
 
-            var kk = GetTextLen(Text);
+            var textLength = GetTextLen(Text);
             // The limit counts bytes in the system default encoding, not characters. Under a
             // double-byte code page, "ab" plus one CJK character counts as 4.
-            if (LimitText > 0 && SelectionLength == 0 && kk > LimitText)
+            if (LimitText > 0 && SelectionLength == 0 && textLength > LimitText)
             {
                 Text = PreString;
                 SelectionStart = PreCursor;
